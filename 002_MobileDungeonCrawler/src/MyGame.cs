@@ -233,6 +233,7 @@ namespace MobileDungeonCrawler
             }
             else if (touch.Id != lastTouchID)
             {
+                lastTouchID = touch.Id;
                 return true;
             }
         }

@@ -26,7 +26,7 @@ namespace Logic.World {
 
                 // A character with no previous cell, such as a newly placed enemy, faces down.
                 if (oldCell == null || cell == null) {
-                    character.ActivePosition = Position.DOWN;
+                    character.ActivePosition = Position.Down;
                 }
                 else {
                     ChangeCharacterPosition(oldCell, cell);
@@ -48,16 +48,16 @@ namespace Logic.World {
             
             // Horizontal movement wins over vertical when both change.
             if (dx < 0) {
-                character.ActivePosition = Position.LEFT;
+                character.ActivePosition = Position.Left;
             }
             else if (dx > 0) {
-                character.ActivePosition = Position.RIGHT;
+                character.ActivePosition = Position.Right;
             }
             else if (dy < 0) {
-                character.ActivePosition = Position.UP;
+                character.ActivePosition = Position.Up;
             }
             else if (dy > 0) {
-                character.ActivePosition = Position.DOWN;
+                character.ActivePosition = Position.Down;
             }
         }
     }

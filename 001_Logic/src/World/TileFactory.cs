@@ -18,7 +18,7 @@ namespace Logic.World {
         }
 
         public Tile Create() {
-            return CreateTile(TileSetting.GRASS, new bool[4]{false, false, false, false});
+            return CreateTile(TileSetting.Grass, new bool[4]{false, false, false, false});
         }
 
         // Create random tile setting with 30% chance of changing setting from source cell tile setting
@@ -29,8 +29,9 @@ namespace Logic.World {
             
             // Create random blocked sides with bias toward blocked side by using source cell side
             bool[] blockedSides = new bool[4];
-            // Each side except the one facing the source cell is blocked with 25% chance, so the
-            // tile is always enterable from where the player came.
+            // Each side except the one facing the source cell (the opposite of the source cell's
+            // side, in IsBlockedSide's indices) is blocked with 25% chance, so the tile is always
+            // enterable from where the player came.
             Random random = new Random();
             double blockedBias = 0.25;
             TileSide? side = sourceCell.GetSide();
@@ -39,28 +40,28 @@ namespace Logic.World {
                 return null;
             }
 
-            if (side == TileSide.LEFT) {
-                blockedSides[0] = false;
-                blockedSides[1] = random.NextDouble() < blockedBias;
-                blockedSides[2] = random.NextDouble() < blockedBias;
-                blockedSides[3] = random.NextDouble() < blockedBias;
-            }
-            else if (side == TileSide.UP) {
-                blockedSides[0] = random.NextDouble() < blockedBias;
-                blockedSides[1] = false;
-                blockedSides[2] = random.NextDouble() < blockedBias;
-                blockedSides[3] = random.NextDouble() < blockedBias;
-            }
-            else if (side == TileSide.RIGHT) {
+            if (side == TileSide.Left) {
                 blockedSides[0] = random.NextDouble() < blockedBias;
                 blockedSides[1] = random.NextDouble() < blockedBias;
                 blockedSides[2] = random.NextDouble() < blockedBias;
                 blockedSides[3] = false;
             }
-            else if (side == TileSide.DOWN) {
+            else if (side == TileSide.Top) {
+                blockedSides[0] = random.NextDouble() < blockedBias;
+                blockedSides[1] = false;
+                blockedSides[2] = random.NextDouble() < blockedBias;
+                blockedSides[3] = random.NextDouble() < blockedBias;
+            }
+            else if (side == TileSide.Right) {
                 blockedSides[0] = random.NextDouble() < blockedBias;
                 blockedSides[1] = random.NextDouble() < blockedBias;
                 blockedSides[2] = false;
+                blockedSides[3] = random.NextDouble() < blockedBias;
+            }
+            else if (side == TileSide.Bottom) {
+                blockedSides[0] = false;
+                blockedSides[1] = random.NextDouble() < blockedBias;
+                blockedSides[2] = random.NextDouble() < blockedBias;
                 blockedSides[3] = random.NextDouble() < blockedBias;
             }
 
@@ -145,29 +146,29 @@ namespace Logic.World {
             string wallKey = "grass";
             string cellKey = "";
 
-            if (tileSetting == TileSetting.GRASS) {
+            if (tileSetting == TileSetting.Grass) {
                 floorKey = "grass";
             }
-            else if (tileSetting == TileSetting.FOREST) {
+            else if (tileSetting == TileSetting.Forest) {
                 floorKey = "grass-dark";
             }
-            else if (tileSetting == TileSetting.DESERT) {
+            else if (tileSetting == TileSetting.Desert) {
                 floorKey = "desert";
             }
-            else if (tileSetting == TileSetting.CAVE) {
+            else if (tileSetting == TileSetting.Cave) {
                 floorKey = "cave-floor";
             }
 
-            if (tileSetting == TileSetting.GRASS) {
+            if (tileSetting == TileSetting.Grass) {
                 wallKey = "grass-tree";
             }
-            else if (tileSetting == TileSetting.FOREST) {
+            else if (tileSetting == TileSetting.Forest) {
                 wallKey = "grass-tree";
             }
-            else if (tileSetting == TileSetting.DESERT) {
+            else if (tileSetting == TileSetting.Desert) {
                 wallKey = "desert-mountain";
             }
-            else if (tileSetting == TileSetting.CAVE) {
+            else if (tileSetting == TileSetting.Cave) {
                 wallKey = "cave-wall";
             }
 
@@ -204,7 +205,7 @@ namespace Logic.World {
         /// </summary>
         public Tile CreateVictoryTile() {
             Texture2D tileTexture = repositoryManager.TextureRepository.GetContent("textures-outline-tile");
-            Tile tile = new Tile(TileSetting.GRASS, new bool[] { false, false, false, false }, tileTexture);
+            Tile tile = new Tile(TileSetting.Grass, new bool[] { false, false, false, false }, tileTexture);
             string floorKey = "win-floor";
             string wallKey = "win-wall";
             string circleKey = "win-circle";

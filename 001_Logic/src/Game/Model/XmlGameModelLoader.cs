@@ -41,8 +41,8 @@ namespace Logic.Game.Model {
         }
 
         /// <summary>
-        /// Appends each text's message to the model's log in document order, so loading into a
-        /// model that already has entries keeps them.
+        /// The file holds the log oldest first; each message is put in front of the ones before
+        /// it, so the model gets its newest-first order back.
         /// </summary>
         private void LoadLog(XElement xLog) {
             string message = "";
@@ -51,7 +51,7 @@ namespace Logic.Game.Model {
             }
             foreach (XElement xText in xLog.Elements("text")) {
                 message = xText.Attribute("message").Value;
-                model.Log.Add(message);
+                model.Log.Insert(0, message);
             }
         }
 
@@ -193,6 +193,7 @@ namespace Logic.Game.Model {
 
             CharacterMover enemyMover = new CharacterMover(enemy);
             enemyMover.Move(cell);
+            model.Enemies.Add(enemy);
 
             enemy.ActivePosition = (Position) Enum.Parse(typeof(Position), xEnemy.Attribute("ActivePosition").Value);
         }

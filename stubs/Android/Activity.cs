@@ -5,6 +5,7 @@ using System.Reflection;
 using Android.Content.PM;
 using Android.OS;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace Android.App
 {
@@ -39,12 +40,18 @@ namespace Android.App
         }
 
         /// <summary>
-        /// The desktop has no view to show; the game made just before is given the mouse as its
-        /// touch screen, before it runs.
+        /// The desktop has no view to show. As Android's view would, the game made just before
+        /// gets the whole screen for its surface and the mouse as its touch screen, before it runs.
         /// </summary>
         public void SetContentView(Views.View view)
         {
             Game game = RunningGame();
+            GraphicsDeviceManager graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
+            DisplayMode screen = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode;
+
+            graphics.PreferredBackBufferWidth = screen.Width;
+            graphics.PreferredBackBufferHeight = screen.Height;
+            graphics.ApplyChanges();
             game.Components.Add(new Views.MouseTouchScreen(game));
         }
 

@@ -36,7 +36,7 @@ namespace Logic.World {
 
         /// <summary>
         /// Turns in-tile offsets into a world offset, e.g. from cell 0 of tile 1 to the last cell
-        /// of tile 0: dx = (NUM_CELLS - 1) + (-1 * NUM_CELLS) = -1, so LEFT.
+        /// of tile 0: dx = (NUM_CELLS - 1) + (-1 * NUM_CELLS) = -1, so Left.
         /// </summary>
         private void ChangeCharacterPosition(Cell oldCell, Cell newCell) {
             int dx = newCell.X - oldCell.X; 

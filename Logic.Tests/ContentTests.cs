@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Data.Characters;
@@ -72,7 +73,19 @@ namespace Logic.Tests
 
             CellRepository cells = new CellRepository(new MockRepository<Texture2D>(), "test-cells.csv");
             TextRepository texts = new TextRepository("test-text.csv");
-            ExplorationEventRepository events = new ExplorationEventRepository("test-events.csv");
+            ExplorationEventRepository events = null;
+            CultureInfo culture = CultureInfo.CurrentCulture;
+
+            // Chances are read with a decimal point also where the culture writes a decimal comma.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                events = new ExplorationEventRepository("test-events.csv");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             Assert.Equal(2, cells.GetContentEnumerable("").Count());
             Assert.True(cells.GetContent("floor").IsPassable);

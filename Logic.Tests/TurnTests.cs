@@ -5,6 +5,7 @@ using Data.World;
 using Logic.Content;
 using Logic.Game.Model;
 using Logic.Game.Turn;
+using Logic.World;
 using Xunit;
 
 namespace Logic.Tests
@@ -48,6 +49,17 @@ namespace Logic.Tests
             Assert.Null(cell.Character);
             Assert.Equal(3, model.Player.CharacterStatistics.Experience);
             Assert.Equal(health + 3, model.Player.CharacterStatistics.Health);
+
+            // A Defence above the Attack blocks the hit: it neither hurts nor heals.
+            Enemy other = fixture.Place(model, "Slime", cell);
+            model.Player.CharacterStatistics.Defence = 5;
+            model.Player.CharacterStatistics.Health = 5;
+            for (int i = 0; i < 5; i++)
+            {
+                new CharacterAttacker(repositories, model).Attack(other, model.Player);
+            }
+            Assert.Equal(5, model.Player.CharacterStatistics.Health);
+            Assert.Contains(model.Log[0], new[] { "Slime attacks Player for 0", "Slime's attack misses" });
         }
 
         [Fact]
@@ -56,12 +68,15 @@ namespace Logic.Tests
             GameModel model = new GameModelFactory(repositories).Create();
             Tile tile = model.GetTile(0, 0);
             Enemy goblin = fixture.Place(model, "Goblin", tile.Cells[2][0]);
+            Enemy still = fixture.Place(model, "Slime", tile.Cells[1][3]);
             TurnPlayer turnPlayer = new TurnPlayer(repositories, model);
+            still.CharacterStatistics.Speed = 0;
 
             turnPlayer.PlayerAction(new List<Cell>(), fixture.Now);
             fixture.Run(1, turnPlayer.Update);
 
             Assert.Same(tile.Cells[2][1], goblin.CurrentCell);
+            Assert.Same(tile.Cells[1][3], still.CurrentCell);
             Assert.Contains(model.Log[0], new[] { "Goblin attacks Player for 2", "Goblin's attack misses" });
             Assert.Equal(2, model.Turn);
             Assert.False(turnPlayer.HasActiveAction());

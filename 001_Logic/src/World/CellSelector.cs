@@ -80,6 +80,7 @@ namespace Logic.World
                 }
 
                 model.HighlightedCells.Clear();
+                model.SelectedCell = null;
             }
         }
     }

@@ -20,9 +20,8 @@ namespace Logic.World {
             Random random = new Random();
             int damage = 0;
 
-            // No lower bound here: when Defence exceeds Attack the damage is negative, e.g. 3 - 5
-            // gives -2.
-            damage = attacker.CharacterStatistics.Attack - defender.CharacterStatistics.Defence;
+            // Never below zero: a Defence above the Attack blocks the hit, it does not heal.
+            damage = Math.Max(0, attacker.CharacterStatistics.Attack - defender.CharacterStatistics.Defence);
 
             repositoryManager.SoundRepository.GetContent("hit").Play();
 

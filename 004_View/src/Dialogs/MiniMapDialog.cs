@@ -86,8 +86,7 @@ namespace View.Dialogs {
             int y = 0;
             int h = 0;
             int w = 0;
-            // 12 tiles each way gives 25 columns; at 16 px that is 400 px, wider than the 352 px
-            // black square, so edge tiles overhang it.
+            // 12 tiles each way gives 25 columns; at 16 px the black square is 400 px.
             int range = 12;
             const int cellSize = 16;
             Tile tile = game.Model.Player.CurrentCell.Tile;
@@ -95,7 +94,7 @@ namespace View.Dialogs {
             int drawX = 0;
             int drawY = 0;
 
-            h = 352;
+            h = (range * 2 + 1) * cellSize;
             w = h;
             x = dialogX + (dialogWidth - w) / 2;
             y = dialogY + 64;
@@ -108,10 +107,9 @@ namespace View.Dialogs {
                     // the world, and that cell is left black.
                     drawTile = game.Model.GetTile(tile.X + j, tile.Y + i);
                     if (drawTile != null) {
-                        // The player's tile's top-left corner sits at the square's centre, so the
-                        // view is half a cell off to the lower right.
-                        drawX = x + w / 2 + j * cellSize;
-                        drawY = y + h / 2 + i * cellSize;
+                        // The player's tile sits in the middle of the square.
+                        drawX = x + (w - cellSize) / 2 + j * cellSize;
+                        drawY = y + (h - cellSize) / 2 + i * cellSize;
 
                         // draw tiles
                         batch.Draw(drawTile.Cells[2][2].Texture, new Rectangle(drawX, drawY, cellSize, cellSize), Color.White);

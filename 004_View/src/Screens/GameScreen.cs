@@ -200,7 +200,7 @@ namespace View.Screens {
                         game.SetLastInputTime(gameTime);
                         // The marked cell acts along its path: a move, or an attack on an enemy
                         // next to the player.
-                        if (cell == model.SelectedCell && cell.IsSelected) {
+                        if (cell == model.SelectedCell) {
                             turnPlayer.PlayerAction(model.HighlightedCells, gameTime);
                         }
                         else {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 using System.IO;
 using Microsoft.Xna.Framework.Graphics;
@@ -114,9 +115,8 @@ namespace Logic.Content.Logical
                     string tileSetting = sLine[2];
 
                     healthChange = Convert.ToInt32(sLine[3]);
-                    // Chance is parsed with the current culture, so a decimal point may fail where
-                    // the comma is the separator.
-                    chance = Convert.ToDouble(sLine[4]);
+                    // The file writes Chance with a decimal point, whatever the device's culture.
+                    chance = Convert.ToDouble(sLine[4], CultureInfo.InvariantCulture);
                     // Text is cut at the first comma, since lines are split on every comma.
                     text = sLine[5];
                     // A literal backslash-n in the file becomes a newline, allowing multi-line

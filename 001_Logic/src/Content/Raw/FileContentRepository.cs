@@ -135,19 +135,25 @@ namespace Logic.Content.Raw
 
             reader = new StreamReader(TitleContainer.OpenStream(filename));
 
-            // A line whose first field is "Path" is treated as the header and skipped; any other
-            // line needs at least three fields.
-            while ((line = reader.ReadLine()) != null)
+            try
             {
-                sLine = line.Split(',');
-                if (!(sLine[0].Equals("Path")))
+                // A line whose first field is "Path" is treated as the header and skipped; any
+                // other line needs at least three fields.
+                while ((line = reader.ReadLine()) != null)
                 {
-                    // The third field must be an integer, otherwise Convert throws and loading
-                    // stops.
-                    LoadContent(sLine[0], sLine[1], Convert.ToInt32(sLine[2]));
+                    sLine = line.Split(',');
+                    if (!(sLine[0].Equals("Path")))
+                    {
+                        // The third field must be an integer, otherwise Convert throws and loading
+                        // stops.
+                        LoadContent(sLine[0], sLine[1], Convert.ToInt32(sLine[2]));
+                    }
                 }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
         }
 
         private void LoadContent(string path, string name, int index)

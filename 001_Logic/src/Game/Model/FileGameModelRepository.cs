@@ -48,8 +48,12 @@ namespace Logic.Game.Model {
             }
 
             gameModel = new GameModel();
-            xmlDoc = XDocument.Load(reader);
-            reader.Close();
+            try {
+                xmlDoc = XDocument.Load(reader);
+            }
+            finally {
+                reader.Close();
+            }
 
             XmlGameModelLoader loader = new XmlGameModelLoader(repositoryManager, gameModel, xmlDoc);
 

@@ -86,11 +86,18 @@ namespace Logic.Game.Model {
             {
                 IsolatedStorageFileStream fileStream = dataFile.OpenFile(filename, FileMode.Open);
                 gameModel = new GameModel();
-                // A malformed file or a failing loader throws here and the stream is left open.
-                document = XDocument.Load(fileStream);
-                XmlGameModelLoader loader = new XmlGameModelLoader(repositoryManager, gameModel, document);
-                loader.Load();
-                fileStream.Close();
+                // A malformed file or a failing loader throws to the caller; the stream is closed
+                // either way.
+                try
+                {
+                    document = XDocument.Load(fileStream);
+                    XmlGameModelLoader loader = new XmlGameModelLoader(repositoryManager, gameModel, document);
+                    loader.Load();
+                }
+                finally
+                {
+                    fileStream.Close();
+                }
             }
 
             return gameModel;

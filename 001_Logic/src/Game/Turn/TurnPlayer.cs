@@ -154,11 +154,14 @@ namespace Logic.Game.Turn {
         private void DoEnemyMove() {
             Enemy enemy = (Enemy)currentAction.Character;
             CharacterMover mover = new CharacterMover(enemy);
-            // Assumes a non-empty path; an enemy action with an empty path would throw here.
-            Cell nextCell = currentAction.MovePath[0];
 
-            currentAction.MovePath.RemoveAt(0);
-            mover.Move(nextCell);
+            // An enemy with no step to take (Speed zero) stays where it is.
+            if (currentAction.MovePath.Count != 0) {
+                Cell nextCell = currentAction.MovePath[0];
+
+                currentAction.MovePath.RemoveAt(0);
+                mover.Move(nextCell);
+            }
 
             /* 
              * If current action has no more paths to move, check if enemy can attack, if so set

@@ -34,27 +34,27 @@ namespace View.Screens {
             Button newButton = null;
             Label newLabel = null;
             int centerX = game.Resolution.Width / 2;
+            int w = 0;
             int x = 0;
-            int y = 0;
 
             // controls
             controls.Clear();
 
             // title
-            x = 180;
-            // Here x holds the width (180) and y the left edge, so centerX 240 gives y = 240 - 90
-            // = 150; all three controls share this column.
-            y = centerX - x / 2;
-            newLabel = new Label(game.SpriteBatch, new Rectangle(y, 160, x, 100), repo.GetContent(labelName));
+            w = 180;
+            // With centerX 240 the left edge is x = 240 - 90 = 150; all three controls share this
+            // column.
+            x = centerX - w / 2;
+            newLabel = new Label(game.SpriteBatch, new Rectangle(x, 160, w, 100), repo.GetContent(labelName));
             controls.Add(newLabel);
 
             // main menu button
-            newButton = new Button(game.SpriteBatch, new Rectangle(y, 350, x, 50), repo.GetContent("ui-button-MainMenu"), repo.GetContent("ui-button-MainMenu-Pressed"));
+            newButton = new Button(game.SpriteBatch, new Rectangle(x, 350, w, 50), repo.GetContent("ui-button-MainMenu"), repo.GetContent("ui-button-MainMenu-Pressed"));
             newButton.OnClick += new Button.GameEventHandler(MainMenuButton_OnClick);
             controls.Add(newButton);
 
             // quit button
-            newButton = new Button(game.SpriteBatch, new Rectangle(y, 450, x, 50), repo.GetContent("ui-button-Quit"), repo.GetContent("ui-button-Quit-Pressed"));
+            newButton = new Button(game.SpriteBatch, new Rectangle(x, 450, w, 50), repo.GetContent("ui-button-Quit"), repo.GetContent("ui-button-Quit-Pressed"));
             newButton.OnClick += new Button.GameEventHandler(QuitButton_OnClick);
             controls.Add(newButton);
         }

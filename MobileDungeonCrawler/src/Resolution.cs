@@ -11,7 +11,7 @@ namespace MobileDungeonCrawler
     public class Resolution : IResolution
     {
         //instance variables
-        private GraphicsDeviceManager graphicsDevice;
+        private GraphicsDeviceManager graphics;
         private Matrix scale;
         private Matrix inverse;
         private bool needsRecalc;
@@ -26,13 +26,13 @@ namespace MobileDungeonCrawler
         //virtual height of game
         public int Height { get; set; }
 
-        public Resolution( GraphicsDeviceManager graphicsDevice)
+        public Resolution( GraphicsDeviceManager graphics)
         {
-            this.graphicsDevice = graphicsDevice;
+            this.graphics = graphics;
 
             //set actual screen size
-            ActualWidth = this.graphicsDevice.PreferredBackBufferWidth;
-            ActualHeight = this.graphicsDevice.PreferredBackBufferHeight;
+            ActualWidth = this.graphics.PreferredBackBufferWidth;
+            ActualHeight = this.graphics.PreferredBackBufferHeight;
 
             //set recalc flag
             needsRecalc = true;
@@ -44,7 +44,7 @@ namespace MobileDungeonCrawler
         //viewport getter
         public Viewport Viewport
         {
-            get { return graphicsDevice.GraphicsDevice.Viewport; }
+            get { return graphics.GraphicsDevice.Viewport; }
         }
 
         //gets the invert matrix
@@ -96,18 +96,18 @@ namespace MobileDungeonCrawler
             foreach( DisplayMode displayMode in GraphicsAdapter.DefaultAdapter.SupportedDisplayModes )
             {
                 //apply dimentions
-                graphicsDevice.PreferredBackBufferWidth = this.ActualWidth;
-                graphicsDevice.PreferredBackBufferHeight = this.ActualHeight;
-                graphicsDevice.IsFullScreen = true;
+                graphics.PreferredBackBufferWidth = this.ActualWidth;
+                graphics.PreferredBackBufferHeight = this.ActualHeight;
+                graphics.IsFullScreen = true;
                 // Runs once per supported display mode with identical values, so the result is the
                 // same as applying once.
-                graphicsDevice.ApplyChanges();
+                graphics.ApplyChanges();
             }
 
             //apply dimentions
-            this.ActualWidth = graphicsDevice.PreferredBackBufferWidth;
+            this.ActualWidth = graphics.PreferredBackBufferWidth;
             // Reads back what the device manager kept, as it may differ from what was requested.
-            this.ActualHeight = graphicsDevice.PreferredBackBufferHeight;
+            this.ActualHeight = graphics.PreferredBackBufferHeight;
             this.needsRecalc = true;
         }
 
@@ -117,7 +117,7 @@ namespace MobileDungeonCrawler
             ResetViewPort();//reset the viewport
             // Clears the whole screen before shrinking the viewport, so the bars outside the game
             // area are black.
-            graphicsDevice.GraphicsDevice.Clear( Color.Black );//clear
+            graphics.GraphicsDevice.Clear( Color.Black );//clear
             CreateGameViewPort();// create a new viewport
         }
 
@@ -130,8 +130,8 @@ namespace MobileDungeonCrawler
             // virtual aspect ratio. Example: a 1920 wide viewport with virtual width 1280 gives a
             // scale of 1.5.
             scale = Matrix.CreateScale
-            ( ( float ) graphicsDevice.GraphicsDevice.Viewport.Width / this.Width,
-              ( float ) graphicsDevice.GraphicsDevice.Viewport.Width / this.Width, 1f);
+            ( ( float ) graphics.GraphicsDevice.Viewport.Width / this.Width,
+              ( float ) graphics.GraphicsDevice.Viewport.Width / this.Width, 1f);
 
             // Inverse maps screen positions, such as touches, back to virtual coordinates.
             inverse = Matrix.Invert( scale );
@@ -145,14 +145,14 @@ namespace MobileDungeonCrawler
             v.Y = 0;
             v.Width = this.ActualWidth;
             v.Height = this.ActualHeight;
-            graphicsDevice.GraphicsDevice.Viewport = v;
+            graphics.GraphicsDevice.Viewport = v;
 
         }
 
         //get virtual aspect ratio
         private float GetVirtualAspectRatio()
         {
-            return ( float ) this.Width / ( float ) Height;
+            return ( float ) this.Width / Height;
         }
 
         //create a game viewport
@@ -162,7 +162,7 @@ namespace MobileDungeonCrawler
             float aspecRatio = GetVirtualAspectRatio();
 
             //calc width 
-            int width = graphicsDevice.PreferredBackBufferWidth;
+            int width = graphics.PreferredBackBufferWidth;
 
             //height
             int height = ( int ) ( width / aspecRatio + 0.5f );
@@ -170,9 +170,9 @@ namespace MobileDungeonCrawler
             bool scaleChanged = false;
 
             //apply dimentions where needed
-            if ( height > graphicsDevice.PreferredBackBufferHeight )
+            if ( height > graphics.PreferredBackBufferHeight )
             {
-                height = graphicsDevice.PreferredBackBufferHeight;
+                height = graphics.PreferredBackBufferHeight;
                 width = ( int ) ( height * aspecRatio + 0.5f );
                 scaleChanged = true;
             }
@@ -180,8 +180,8 @@ namespace MobileDungeonCrawler
             //create viewport
             Viewport v = new Viewport();
             // Centres the game area; with the example above X is 1280 - 900 = 380.
-            v.X = graphicsDevice.PreferredBackBufferWidth / 2 - width / 2;
-            v.Y = graphicsDevice.PreferredBackBufferHeight / 2 - height / 2;
+            v.X = graphics.PreferredBackBufferWidth / 2 - width / 2;
+            v.Y = graphics.PreferredBackBufferHeight / 2 - height / 2;
             v.Width = width;
             v.Height = height;
             v.MinDepth = 0;
@@ -194,7 +194,7 @@ namespace MobileDungeonCrawler
             }
             
             //apply chnages
-            graphicsDevice.GraphicsDevice.Viewport = v;
+            graphics.GraphicsDevice.Viewport = v;
         }
     }
 }

@@ -227,7 +227,7 @@ namespace MobileDungeonCrawler
         if (( gameTime.TotalGameTime - lastInputTime ).TotalSeconds > 0.25)
         {
             // An invalid touch location, meaning no touch, passes once the delay has elapsed.
-            if ((touch.State == TouchLocationState.Invalid))
+            if (touch.State == TouchLocationState.Invalid)
             {
                 return true;
             }

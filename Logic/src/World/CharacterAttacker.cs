@@ -35,14 +35,14 @@ namespace Logic.World {
                 attackerName = "Player";
             }
             else {
-                attackerName = ((Data.Characters.Enemy)attacker).Name;
+                attackerName = ((Enemy)attacker).Name;
             }
 
             if (defender.GetType() == typeof(Player)) {
                 defenderName = "Player";
             }
             else {
-                defenderName = ((Data.Characters.Enemy)defender).Name;
+                defenderName = ((Enemy)defender).Name;
             }
 
             // About an 85% hit chance; a roll of 0.15 or less is a miss.
@@ -54,7 +54,7 @@ namespace Logic.World {
 
                 // Death is only detected when health is exactly zero after the change.
                 if (defender.CharacterStatistics.Health == 0) {
-                    if (defender.GetType() == typeof(Data.Characters.Enemy)) {
+                    if (defender.GetType() == typeof(Enemy)) {
                         // The cell and the character are unlinked both ways before the enemy
                         // leaves the list, so no cell keeps a reference to it.
                         defender.CurrentCell.Character = null;

@@ -86,14 +86,14 @@ namespace Logic.World {
         private ExplorationEvent GetPossibleEvent(TileSetting tileSetting) {
             ExplorationEvent explorationEvent = null;
             Random random = new Random();
-            int count = -1;
+            int index = -1;
 
             if (random.NextDouble() > 0.33) {
                 var events = repositoryManager.ExplorationEventRepository.GetContentEnumerable(tileSetting.ToString()).ToArray();
 
                 if (events.Length > 0) {
-                    count = random.Next(events.Count());
-                    explorationEvent = events[count].Key;
+                    index = random.Next(events.Length);
+                    explorationEvent = events[index].Key;
                 }
             }
 
@@ -105,14 +105,14 @@ namespace Logic.World {
             IContentRepository<Enemy> enemyRepository = repositoryManager.EnemyRepository;
             Random random = new Random();
             Enemy enemy = null;
-            int count = -1;
+            int index = -1;
 
             if (random.NextDouble() > 0.35) {
                 var enemies = enemyRepository.GetContentEnumerable("").ToArray();
 
                 if (enemies.Length > 0) {
-                    count = random.Next(enemies.Count());
-                    enemy = enemies[count].Key.Copy();
+                    index = random.Next(enemies.Length);
+                    enemy = enemies[index].Key.Copy();
                 }
             }
 

@@ -76,8 +76,8 @@ namespace MobileDungeonCrawler
             // do not go through the content pipeline.
             TextRepository = new TextRepository("text.csv");
             CellRepository = new CellRepository(TextureRepository, "cells.csv");
-            // Takes a prefix rather than one file name, so character sets are looked up from files
-            // whose names start with it.
+            // Takes a name prefix rather than a file name; the character sets are cut from the
+            // textures whose names hold "charset".
             CharacterSetRepository = new CharacterSetRepository(TextureRepository, "charset-");
             ExplorationEventRepository = new ExplorationEventRepository("explorationEvents.csv");
             // Must come after the character set repository, which it receives; building it earlier
